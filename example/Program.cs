@@ -40,7 +40,6 @@ public static class Program
         var name = words.Length > 1 ? words[1] : "";
         var target = GameObject.Find(name);
         var player = Object.FindAnyObjectByType<Player>()?.gameObject;
-        var collider = target?.GetComponent<Collider>();
         switch (words[0])
         {
             case "frame" when int.TryParse(name == "" ? "1" : name, out var frames):
@@ -50,14 +49,17 @@ public static class Program
                 Application.Frame(() => Input.pressed = int.Parse(name));
                 break;
             case "touch" when target != null && player != null:
+                // Looked up again in the frame, after a pending load.
                 Application.Frame(() =>
                 {
+                    var other = GameObject.Find(name);
+                    var collider = other?.GetComponent<Collider>();
                     if (collider != null && collider.isTrigger) player.SendMessage("OnTriggerEnter", collider);
-                    else player.SendMessage("OnCollisionEnter", new Collision { gameObject = target });
+                    else if (other != null) player.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
                 });
                 break;
             case "button" when target != null && buttons.Contains(name):
-                Application.Frame(() => GameObject.Find("EventSystem").SendMessage(name));
+                Application.Frame(() => GameObject.Find("EventSystem")?.SendMessage(name));
                 break;
             default:
                 return "no such command or name: " + line;
