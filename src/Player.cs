@@ -131,7 +131,7 @@ public class Player : MonoBehaviour
             if (other.gameObject == bolhasGO[i])
             {
                 pontuacao++;
-                other.GetComponentInChildren<AudioSource>().Play();
+                AudioSource.PlayClipAtPoint(other.GetComponentInChildren<AudioSource>().clip, other.transform.position);
                 Destroy(other.gameObject);
                 
             }

@@ -92,6 +92,7 @@ namespace UnityEngine
 
     public class ScriptableObject : Object { }
     public class Texture2D : Object { }
+    public class AudioClip : Object { }
     public class Rigidbody : Component { }
     public class Camera : Behaviour { }
 
@@ -102,8 +103,10 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => new GameObject("One shot audio")
+            { transform = { localPosition = position } }.Add(new AudioSource { clip = clip, isPlaying = true });
     }
 
     public class Collision

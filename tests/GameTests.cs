@@ -91,7 +91,7 @@ public class GameTests
         var bubble = GameObject.Find("Bolha");
         Play("touch Bolha");
         Assert.Equal(1, player.pontuacao);
-        Assert.True(bubble.GetComponent<AudioSource>().isPlaying);
+        Assert.Contains(SceneManager.objects, o => o.GetComponent<AudioSource>() is { isPlaying: true });
         Assert.DoesNotContain(bubble, SceneManager.objects);
     }
 
